@@ -32,18 +32,24 @@ static class Program
             {
                 Player.roots.ForEach(root => Show(root.transform, 0));
             }
-            else if (words.Length == 2 && words[0] == "tap" && Find(words[1]) is GameObject target)
+            else if (words.Length == 2 && words[0] == "tap")
             {
-                Tap(target);
-            }
-            else if (words.Length == 3 && words[0] == "drag" && Find(words[1]) is GameObject from && Find(words[2]) is GameObject to)
-            {
-                Touch(from, true);
-                for (int i = 0; i < 5; i++)
+                if (Find(words[1]) is GameObject target)
                 {
-                    Touch(to, true);
+                    Tap(target);
                 }
-                Touch(to, false);
+            }
+            else if (words.Length == 3 && words[0] == "drag")
+            {
+                if (Find(words[1]) is GameObject from && Find(words[2]) is GameObject to)
+                {
+                    Touch(from, true);
+                    for (int i = 0; i < 5; i++)
+                    {
+                        Touch(to, true);
+                    }
+                    Touch(to, false);
+                }
             }
             else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
             {
@@ -52,7 +58,7 @@ static class Program
                     Player.Frame();
                 }
             }
-            else if (words.Length > 0 && words[0] != "tap" && words[0] != "drag")
+            else if (words.Length > 0)
             {
                 Console.WriteLine("commands: show, tap NAME, drag FROM TO, wait SECONDS");
             }
