@@ -246,7 +246,8 @@ namespace UnityEngine
             frame++;
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.awoken && !b.started))
             {
-                behaviour.started = true;
+                // A behaviour whose object an earlier Start hid waits until it is shown again.
+                behaviour.started = behaviour.gameObject.activeInHierarchy;
                 Send(behaviour, "Start");
             }
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
