@@ -75,6 +75,10 @@ public class AdmobRewardedAds : MonoBehaviour
         {
             rewardBasedVideo.Show();
         }
+        else
+        {
+            RequestRewardBasedVideo();
+        }
     }
 
     #region Video Reward event handlers

@@ -80,9 +80,6 @@ public class Common : MonoBehaviour
 
     public static void RewardSuccess()
     {
-        int sc = GetInt(KEY_REWARD_COUNT);
-        SetInt(KEY_REWARD_COUNT, sc + 1);
-
         GameScene.Inst.RewardSuccess();
     }
 

@@ -542,7 +542,7 @@ public class GameScene : MonoBehaviour
 		count = 0;
 		firstIndex = -1;
 		isLeft = false;
-		touchAllowed = true;
+		touchAllowed = !gameEnded;
 	}
 	public void ShowLevels(GameObject _go)
 	{

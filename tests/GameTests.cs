@@ -125,7 +125,9 @@ public class GameTests
     public void TimeOutShowsGameOverWhichRatesRetriesAndGoesHome()
     {
         using var game = new Game();
-        Assert.Matches(@"title ""TIME OUT""\n\s+level ""LEVEL 1""", game.Do("tap btn_start", "wait 41", "show"));
+        game.Do("tap btn_start", "wait 38.5", "drag node_left_0 node_right_0");
+        Assert.Matches(@"title ""TIME OUT""\n\s+level ""LEVEL 1""", game.Do("wait 3", "show"));
+        Assert.DoesNotContain("sound: click", game.Do("drag node_left_1 node_right_1"));
         Assert.Contains("open URL", game.Do("tap btn_rate"));
         string again = game.Do("tap btn_retry", "wait 0.5", "show");
         Assert.DoesNotContain("frame_gameover", again);
