@@ -30,7 +30,7 @@ public class GameSS : MonoBehaviour
         tmproLst.GetComponentInChildren<TextMeshPro>().sortingOrder = order + 1;
 
         // Rotates to 30 degrees on z in 0.3 s, then yoyos back and repeats endlessly (-1 loops).
-        Tween t = rateBtnSpr.transform.DORotate(new Vector3(0, 0, 30), 0.3f).SetLoops(-1, LoopType.Yoyo);
+        rateBtnSpr.transform.DORotate(new Vector3(0, 0, 30), 0.3f).SetLoops(-1, LoopType.Yoyo);
     }
     
     public void SetTxtLevel(string _txtLevel)

@@ -349,7 +349,7 @@ public class GameScene : MonoBehaviour
 							SetPressSprite (index + 3, false);
                             
 							Vector2 pos = instArr [index + 3, 1].transform.GetChild (0).transform.position;
-							DrawLR (firstPos, (Vector2)pos);
+							DrawLR (firstPos, pos);
 							touchAllowed = false;
 							lastRightRow = index + 3;
 							CheckResult ();
@@ -360,7 +360,7 @@ public class GameScene : MonoBehaviour
 							Common.ClickSound ();
 							SetPressSprite (index + 3, true);
 							Vector2 pos = instArr [index + 3, 0].transform.GetChild (0).transform.position;
-							DrawLR (firstPos, (Vector2)pos);
+							DrawLR (firstPos, pos);
 							touchAllowed = false;
 							lastLeftRow = index + 3;
 							CheckResult ();
@@ -418,7 +418,7 @@ public class GameScene : MonoBehaviour
 	{
 		yield return new WaitForSeconds (waitTime);
 
-		GameObject bgInst = InstFullBg (70);
+		InstFullBg (70);
 		GameObject frameSSInst = InstGO_X (frameGSSPrefab, centerPos, 0.05f * Screen.width, 80);
 		float sc = (0.9f * Screen.width) / frameSSInst.GetComponent<SpriteRenderer> ().sprite.rect.width;
 		float t = 0.3f;

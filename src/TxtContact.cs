@@ -45,8 +45,7 @@ public class TxtContact : MonoBehaviour
         float sh = contactNode.GetComponent<SpriteRenderer>().sprite.rect.height;
         float x = ps.x - sw / 2;
         float y = ps.y - sh / 2;
-        Rect rect = new Rect(x, y, sw, sh);
-        return rect;
+        return new Rect(x, y, sw, sh);
     }
 
     public Vector2 GetPos()
