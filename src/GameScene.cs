@@ -212,11 +212,11 @@ public class GameScene : MonoBehaviour
 					count++;
 				}
 
-				if (outLst.Count == 6 || lst.Count == count) {
+				if (outLst.Count == MAX || lst.Count == count) {
 					isStop = true;
 				}
 			}
-			if (outLst.Count == 6) {
+			if (outLst.Count == MAX) {
 				StreamWriter sw = new StreamWriter ("Assets/Resources/Data/level_"+ rndCount + ".txt", false);
 				for (int j = 0; j < outLst.Count; j++) {
 					if (j < outLst.Count - 1) {
