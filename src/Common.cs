@@ -64,9 +64,9 @@ public class Common : MonoBehaviour
 
     public static void CallReward()
     {
-        int sc = GetInt(KEY_REWARD_COUNT);
+        int rewardCount = GetInt(KEY_REWARD_COUNT);
 
-        if (sc % 2 == 0)
+        if (rewardCount % 2 == 0)
         {
             RewardAds.instance.CallRewarded();
         }
@@ -75,7 +75,7 @@ public class Common : MonoBehaviour
             AdmobRewardedAds.Inst.CallAdmobReward();
         }
 
-        SetInt(KEY_REWARD_COUNT, sc + 1);
+        SetInt(KEY_REWARD_COUNT, rewardCount + 1);
     }
 
     public static void RewardSuccess()

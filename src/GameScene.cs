@@ -183,10 +183,10 @@ public class GameScene : MonoBehaviour
 			allLst.Add (s [0] + s [1]);
 		}
 
-		MessALst (lst);
+		ShuffleLst (lst);
 
 		bool b = true;
-		int rndCount = 0;
+		int levelIndex = 0;
 		int runCount = 0;
 		while(b)
 		{
@@ -217,7 +217,7 @@ public class GameScene : MonoBehaviour
 				}
 			}
 			if (outLst.Count == MAX) {
-				StreamWriter sw = new StreamWriter ("Assets/Resources/Data/level_"+ rndCount + ".txt", false);
+				StreamWriter sw = new StreamWriter ("Assets/Resources/Data/level_"+ levelIndex + ".txt", false);
 				for (int j = 0; j < outLst.Count; j++) {
 					if (j < outLst.Count - 1) {
 						sw.WriteLine (outLst [j]);
@@ -226,7 +226,7 @@ public class GameScene : MonoBehaviour
 					}
 				}
 				sw.Close ();
-				rndCount++;
+				levelIndex++;
 			}else{
 				b = false;
 			}
@@ -267,22 +267,22 @@ public class GameScene : MonoBehaviour
 			mergeLst.Add (s[0] + s [1]);
 		}
 
-		MessALst (leftLst);
-		MessALst (rightLst);
+		ShuffleLst (leftLst);
+		ShuffleLst (rightLst);
 
 		for (int i = 0; i < lst.Count; i++) {
 			_wInfo[i] = new WInfo (leftLst [i], rightLst [i], mergeLst [i]);
 		}
 	}
-	void MessALst(List<string> lst)
+	void ShuffleLst(List<string> lst)
 	{
 		//打乱List序列
 		for(int i = 0; i < lst.Count * 0.75f; i++){
 			int index0 = RndInt (0, lst.Count);
 			int index1 = RndInt (0, lst.Count);
-			string _srr = lst [index0];
+			string tmp = lst [index0];
 			lst [index0] = lst [index1];
-			lst [index1] = _srr;
+			lst [index1] = tmp;
 		}
 	}
 	int RndInt(int start, int end)
@@ -408,7 +408,7 @@ public class GameScene : MonoBehaviour
 				StartCoroutine (ShowTxt (1.5f, s2));
 				StartCoroutine (FrameSS (1.5f));
 			}else{
-				StartCoroutine (SS (0.5f, s2));
+				StartCoroutine (Success (0.5f, s2));
 			}
 		} else {
 			StartCoroutine (Reset (0.5f, s2));
@@ -419,7 +419,7 @@ public class GameScene : MonoBehaviour
 		yield return new WaitForSeconds (waitTime);
 
 		InstFullBg (70);
-		GameObject frameSSInst = InstGO_X (frameGSSPrefab, centerPos, 0.05f * Screen.width, 80);
+		GameObject frameSSInst = InstGOWithWidth (frameGSSPrefab, centerPos, 0.05f * Screen.width, 80);
 		float sc = (0.9f * Screen.width) / frameSSInst.GetComponent<SpriteRenderer> ().sprite.rect.width;
 		float t = 0.3f;
 
@@ -450,11 +450,11 @@ public class GameScene : MonoBehaviour
 		StartCoroutine(ShowAds(0.5f));
 		Common.HideBanner();
 	}
-	IEnumerator SS(float waitTime, string _str)
+	IEnumerator Success(float waitTime, string _str)
 	{
 		yield return new WaitForSeconds (waitTime);
 		GameObject bgInst = InstFullBg (70);
-		GameObject instAlert = InstGO_X (frameAlertPrefab, centerPos, 0.05f * Screen.width, 80);
+		GameObject instAlert = InstGOWithWidth (frameAlertPrefab, centerPos, 0.05f * Screen.width, 80);
 		Alert alertScr = instAlert.GetComponent<Alert> ();
 		alertScr.SetTMProTxt (_str);
 		alertScr.SetRightMark (true);
@@ -514,7 +514,7 @@ public class GameScene : MonoBehaviour
 	{
 		yield return new WaitForSeconds (waitTime);
 		GameObject bgInst = InstFullBg (70);
-		GameObject instAlert = InstGO_X (frameAlertPrefab, centerPos, 0.05f * Screen.width, 80);
+		GameObject instAlert = InstGOWithWidth (frameAlertPrefab, centerPos, 0.05f * Screen.width, 80);
 		Alert alertScr = instAlert.GetComponent<Alert> ();
 		alertScr.SetTMProTxt (_str);
 		alertScr.SetWrongMark (true);
@@ -584,7 +584,7 @@ public class GameScene : MonoBehaviour
 			gameEnded = true;
 			touchAllowed = false;
 			GameObject bgInst = InstFullBg (70);
-			GameObject frameGOInst = InstGO_X (frameGOPrefab, centerPos, 0.05f * Screen.width, 80);
+			GameObject frameGOInst = InstGOWithWidth (frameGOPrefab, centerPos, 0.05f * Screen.width, 80);
             frameGOInst.GetComponent<GameOver>().SetTxtLevel("LEVEL " + (Common.GetInt(Common.KEY_CURR_LEVEL) + 1));
             float sc = (0.9f * Screen.width) / frameGOInst.GetComponent<SpriteRenderer> ().sprite.rect.width;
 			float t = 0.3f;
@@ -682,8 +682,8 @@ public class GameScene : MonoBehaviour
 		float widthT = frameLeftPrefab.GetComponent<SpriteRenderer> ().sprite.rect.width;
 		float heightT = frameLeftPrefab.GetComponent<SpriteRenderer> ().sprite.rect.height;
 		//orignal scale
-		float wOSreen = 0.4f * Screen.width;
-		float oriSC = wOSreen / widthT;
+		float wOnScreen = 0.4f * Screen.width;
+		float oriSC = wOnScreen / widthT;
 
 		//total height
 		float totalH = heightT * oriSC * row;
@@ -720,7 +720,7 @@ public class GameScene : MonoBehaviour
 		inst.transform.localScale = new Vector2 (sc, sc);
 		return inst;
 	}
-	GameObject InstGO_X(GameObject _go, Vector2 pos, float dw, int zOrder)
+	GameObject InstGOWithWidth(GameObject _go, Vector2 pos, float dw, int zOrder)
 	{
 		GameObject inst = Instantiate (_go, pos, Quaternion.identity);
 		inst.GetComponent<SpriteRenderer> ().sortingOrder = zOrder;
